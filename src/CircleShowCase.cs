@@ -271,7 +271,7 @@ public class CircleShowCase : MonoBehaviour
                     skinsData.Save();
                     CurrencyData.Save();
                     LoadPanelUnderneathSkin();
-                    crystalCurrencyText.text = CurrencyData.Crystals.ToString();
+                    crystalsCurrencyText.text = CurrencyData.Crystals.ToString();
                 }
                 else {
                     if(notCrystals.activeInHierarchy == true) {

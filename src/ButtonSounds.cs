@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ButtonSounds : MonoBehaviour
+{
+    public AudioSource audioSource;
+
+    public void ButtonSound()
+    {
+        audioSource.Play();
+    }
+}

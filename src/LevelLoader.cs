@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class LevelLoader : MonoBehaviour
+{
+    public int sceneIndex;
+
+    public void LoadLevel()
+    {
+        SceneManager.LoadScene(sceneIndex);
+    }
+}
