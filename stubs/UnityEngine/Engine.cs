@@ -23,7 +23,7 @@ namespace UnityEngine
     {
         internal static bool mouseDown, mouseHeld, escape;
 
-        public static Vector3 mousePosition { get; set; }
+        public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
         public static bool GetKeyDown(KeyCode key) => key == KeyCode.Escape && escape;
