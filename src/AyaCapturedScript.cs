@@ -49,7 +49,7 @@ public class AyaCapturedScript : MonoBehaviour {
         {
             if (playerScript.metersRunned < metersToReachAya)
             {
-                if (transform.position.x > finalPosition)
+                if (transform.position.x < finalPosition)
                     transform.position = new Vector3(storedPositionX + increaseDecreaseOwlSpeedX * (playerScript.metersRunned - axis), transform.position.y, transform.position.z);
             }
         }
