@@ -34,7 +34,7 @@ public static class Program
         }
 
         DeathPanel panel = level.deathPanel;
-        Console.WriteLine("Meters: " + level.metersText.text + ", coins: " + level.coinText.text);
+        Console.WriteLine("Meters: " + level.metersText.text + ", coins: " + level.player.playerCoins);
         Console.WriteLine("Death panel shown: " + panel.gameObject.activeInHierarchy);
         Console.WriteLine("  distance " + panel.meters.text + ", power-ups " + panel.pUps.text + ", time " + panel.sessionTime.text);
         Console.WriteLine("  coins " + panel.coins.text + " " + panel.multiplier.text + " = " + panel.total.text + ", revive for " + panel.priceToReviveText.text + " diamonds");
