@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using SimpleJSON;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +36,25 @@ public abstract class GameTest
     {
         foreach (KeyValuePair<FieldInfo, object> initial in initialValues) initial.Key.SetValue(null, initial.Value);
         Host.Reset(saveFolder);
+    }
+
+    protected JSONNode Saved(string file) => JSON.Parse(File.ReadAllText(Path.Combine(saveFolder, file + ".json")));
+
+    /// <summary>
+    /// Runs the action with the system's language set by the culture, then puts it back.
+    /// </summary>
+    protected static void InCulture(string culture, Action action)
+    {
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = before;
+        }
     }
 
     protected static void Frames(int count, float seconds = 0.02f)

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -49,8 +47,6 @@ public abstract class LevelTest : GameTest
         p.transform.position = new Vector3(0, l.camera.transform.position.y - 30, 0);
         Host.Frame(0.02f);
     }
-
-    protected JSONNode Saved(string file) => JSON.Parse(File.ReadAllText(Path.Combine(saveFolder, file + ".json")));
 
     protected static void Near(float expected, float actual, float tolerance = 0.001f) => Assert.InRange(actual, expected - tolerance, expected + tolerance);
 }

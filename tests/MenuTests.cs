@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -177,9 +176,7 @@ public class MenuTests : GameTest
     [InlineData("en-US", false)]
     public void DefaultsRestoreVolumesAndSystemLanguageThatTextsFollow(string culture, bool portuguese)
     {
-        CultureInfo before = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo(culture);
-        try
+        InCulture(culture, () =>
         {
             OptionsData.locale = !portuguese;
             OptionsScript options = Options();
@@ -202,11 +199,7 @@ public class MenuTests : GameTest
             Host.Frame(0.02f);
             Assert.Equal(portuguese ? "Opções" : "Options", text.text);
             Assert.Equal(portuguese ? "BR" : "US", image.sprite.name);
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = before;
-        }
+        });
     }
 
     [Fact]

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -20,23 +18,12 @@ public class StartUpTests : GameTest
         Host.Frame(0.02f);
     }
 
-    JSONNode SavedOptions() => JSON.Parse(File.ReadAllText(Path.Combine(saveFolder, "OptionsData.json")));
-
     [Theory]
     [InlineData("pt-BR", true)]
     [InlineData("en-US", false)]
     public void FirstLaunchWritesSavesAndPlaysTheFirstCutsceneThenTheMenu(string culture, bool portuguese)
     {
-        CultureInfo previous = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo(culture);
-        try
-        {
-            Launch();
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = previous;
-        }
+        InCulture(culture, Launch);
 
         foreach (Type type in dataTypes)
         {
@@ -68,7 +55,7 @@ public class StartUpTests : GameTest
             OptionsData.alreadyRated = i == 4;
             OptionsData.Save();
             Launch();
-            launches.Add((SavedOptions()["countToShowRateUs"], SavedOptions()["hasShownPanel18"]));
+            launches.Add((Saved("OptionsData")["countToShowRateUs"], Saved("OptionsData")["hasShownPanel18"]));
         }
 
         Assert.Equal(new[] { (0, true), (1, true), (2, true), (0, false), (0, true) }, launches);

@@ -1,5 +1,3 @@
-using System.IO;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -18,7 +16,7 @@ public class StoreTests : GameTest
         return purchaser;
     }
 
-    int SavedDiamonds() => JSON.Parse(File.ReadAllText(Path.Combine(saveFolder, "CurrencyData.json")))["Diamonds"];
+    int SavedDiamonds() => Saved("CurrencyData")["Diamonds"];
 
     [Fact]
     public void EachReportedPurchaseCreditsTheCodedDiamondsAndSavesThem()

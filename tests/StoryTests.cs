@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -123,7 +121,7 @@ public class StoryTests : GameTest
 
         Trigger("Trigger3");
         Assert.True(Is(images[2], "ImageIn"));
-        Assert.True((bool)JSON.Parse(File.ReadAllText(Path.Combine(saveFolder, "OptionsData.json")))["playedTheTutorial"]);
+        Assert.True((bool)Saved("OptionsData")["playedTheTutorial"]);
         Frames(3);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
