@@ -79,9 +79,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-
-        public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
+        // Nothing is drawn, so no texture offset is kept.
+        public void SetTextureOffset(string name, Vector2 value)
+        {
+        }
     }
 
     public class Renderer : Component
@@ -107,12 +108,14 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         string state;
 
         public float speed { get; set; } = 1;
         public void Play(string stateName) => state = stateName;
-        public void SetInteger(string name, int value) => integers[name] = value;
+        // No animation runs, so its parameters are not kept.
+        public void SetInteger(string name, int value)
+        {
+        }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state };
     }
 

@@ -32,8 +32,8 @@ namespace UnityEngine
             }
             else if (obj is Component c && c.gameObject != null)
             {
-                if (c is Behaviour b) b.enabled = false;
                 c.gameObject.components.Remove(c);
+                if (c is Behaviour b) Host.Refresh(b);
             }
         }
     }
@@ -100,10 +100,15 @@ namespace UnityEngine
 
         internal void Leave()
         {
-            foreach (Transform child in transform.children.ToList()) child.gameObject.Leave();
-            inScene = false;
+            TakeOutOfScene();
             Host.Refresh(this);
+        }
+
+        void TakeOutOfScene()
+        {
+            inScene = false;
             Host.objects.Remove(this);
+            foreach (Transform child in transform.children) child.gameObject.TakeOutOfScene();
         }
     }
 
