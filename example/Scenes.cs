@@ -122,7 +122,7 @@ public static class Scenes
         level.crystalText = Add<Text>("CrystalText", canvas.transform, false).gameObject;
         level.doubleJumpIcon = Add<Image>("DoubleJumpIcon", canvas.transform, false).gameObject;
         Animator fade = Add<Animator>("Fade", canvas.transform);
-        LevelLoader levelLoader = Add<LevelLoader>("LevelLoader");
+        LevelLoader levelLoader = fade.gameObject.AddComponent<LevelLoader>();
         levelLoader.sceneIndex = 1;
 
         DeathPanel deathPanel = Add<DeathPanel>("DeathPanel", canvas.transform, false);

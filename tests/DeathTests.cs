@@ -82,6 +82,9 @@ public class DeathTests : LevelTest
         Assert.Equal(105, CurrencyData.Coins);
         Assert.Equal(205, CurrencyData.TotalCoinsColected);
         Assert.Equal(105, (int)Saved("CurrencyData")["Coins"]);
+        p.FadeOut.gameObject.SendMessage("LoadLevel");
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        SceneManager.LoadScene(2); // back in the level for the restart
 
         ButtonCallsFromLevel.reviveCount = 2;
         l.buttons.Button12();
