@@ -40,6 +40,9 @@ public class GroundLerpColor : MonoBehaviour {
             }
 
         }
+        // Pieces updated after the one that ended the lerp take its final color, now color1.
+        else if (enableCheck && spriteRenderer.color != color1)
+            spriteRenderer.color = color1;
     }
 
     private void OnEnable()

@@ -237,6 +237,7 @@ public class MissionsScript : MonoBehaviour
 
     void HasCollected()
     {
+        button.gameObject.SetActive(false);
         rewardIcon.gameObject.SetActive(false);
         rewardValue.gameObject.SetActive(false);
         Color frameColour = frame.color;

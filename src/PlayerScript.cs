@@ -522,6 +522,7 @@ public class PlayerScript : MonoBehaviour
             stopHandlingInputs = false;
             stopCollisions = false;
             advanceMeters = 0;
+            interpolate = 0;
             anim.Play("Falling");
         }
     }
@@ -540,12 +541,13 @@ public class PlayerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Drops from a ledge: disables the held ground collider and spends all jumps so the player
-    /// cannot jump while falling.
+    /// Drops from a ledge: disables the held ground collider, lets the world run again and spends
+    /// all jumps so the player cannot jump while falling.
     /// </summary>
     public void FallHanging()
     {
         colliderCol.enabled = false;
+        GameSettings.RecoverGroundVelocity();
         isPlayerFrozen = false;
         hanging = false;
         // Without this the player could jump again mid-drop.

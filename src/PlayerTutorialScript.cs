@@ -242,6 +242,7 @@ public class PlayerTutorialScript : MonoBehaviour
         // The ledge collider is turned off so the player drops through it; SetColBack turns it on
         // again.
         colliderCol.enabled = false;
+        GameSettings.RecoverGroundVelocity();
         isPlayerFrozen = false;
         hanging = false;
         // Leaves no jumps for the fall until the next landing.

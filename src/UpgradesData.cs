@@ -23,13 +23,8 @@ public class UpgradesData : MonoBehaviour
     private void Awake()
     {
         path = Application.persistentDataPath + "/UpgradesData.json";
-
-    }
-    private void Start()
-    {
-        // Loaded in Start, not Awake, so another component reading these values in its own Awake
-        // sees the defaults; PlatformGenerator reads spawCoinLevel in Start, whose order against
-        // this one is not fixed.
+        // Loaded in Awake, so components reading these values in their Start, such as
+        // PlatformGenerator with spawCoinLevel, see the saved ones whatever their order.
         Load();
     }
 

@@ -119,6 +119,7 @@ public class LevelTests : LevelTest
         Near(0.25f, p.transform.position.x);
         p.FallHanging();
         Assert.False(ledge.enabled);
+        Assert.Equal(6.5f, GameSettings.groundVelocity);
         Host.Frame(0.02f, tap: true);
         Host.Frame(0.02f);
         Assert.Equal(2, p.jumpCount);

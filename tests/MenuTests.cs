@@ -94,7 +94,7 @@ public class MenuTests : GameTest
             mission.CollectButton();
             Assert.Equal((i % 2 == 0 ? CurrencyData.Diamonds : CurrencyData.Coins).ToString(), currency.text);
             Assert.False(reward.warningSign.activeSelf, "no warning");
-            Assert.False(mission.rewardValue.gameObject.activeSelf || mission.rewardIcon.gameObject.activeSelf, "collected");
+            Assert.False(mission.rewardValue.gameObject.activeSelf || mission.rewardIcon.gameObject.activeSelf || mission.button.gameObject.activeSelf, "collected");
             Assert.Equal(0.27f, mission.title.color.a);
             for (int j = 1; j <= 11; j++)
             {
