@@ -73,17 +73,16 @@ public class DeathPanel : MonoBehaviour
         int tempTime = Mathf.RoundToInt(time);
         int hours = 0, minutes = 0, seconds = 0;
 
-        // tempTime is an int, so division truncates and FloorToInt changes nothing.
-        if (Mathf.FloorToInt(tempTime / 3600) > 0)
+        if (tempTime / 3600 > 0)
         {
-            hours = Mathf.FloorToInt(tempTime / 3600);
-            tempTime -= Mathf.FloorToInt(tempTime / 3600) * 3600;
+            hours = tempTime / 3600;
+            tempTime -= tempTime / 3600 * 3600;
         }
 
-        if (Mathf.FloorToInt(tempTime / 60) > 0)
+        if (tempTime / 60 > 0)
         {
-            minutes =  Mathf.FloorToInt(tempTime/60);
-            tempTime -= Mathf.FloorToInt(tempTime / 60) * 60;
+            minutes =  tempTime / 60;
+            tempTime -= tempTime / 60 * 60;
         }
 
         seconds = tempTime;

@@ -474,7 +474,7 @@ public class PlayerScript : MonoBehaviour
         if (sessionTime > statsData.SessionTime)
         {
             // Updates session time
-            (statsData).SessionTime = sessionTime;
+            statsData.SessionTime = sessionTime;
         }
 
         // Checks for best meters

@@ -45,20 +45,20 @@ public class StatsPanelScript : MonoBehaviour
         int seconds = 0;
         int days = 0;
 
-        if ((int)(intTime / 86400) > 0)
+        if (intTime / 86400 > 0)
         {
-            days = (int)(intTime / 86400);
-            intTime = intTime - ((int)(intTime / 86400) * 86400); ;
+            days = intTime / 86400;
+            intTime = intTime - (intTime / 86400 * 86400);
         }
-        if ((int)(intTime / 3600) > 0)
+        if (intTime / 3600 > 0)
         {
-            hours = (int)(intTime / 3600);
-            intTime = intTime - ((int)(intTime / 3600) * 3600); ;
+            hours = intTime / 3600;
+            intTime = intTime - (intTime / 3600 * 3600);
         }
-        if ((int)(intTime / 60) > 0)
+        if (intTime / 60 > 0)
         {
-            minutes = (int)(intTime / 60);
-            intTime = intTime - ((int)(intTime / 60) * 60); ;
+            minutes = intTime / 60;
+            intTime = intTime - (intTime / 60 * 60);
         }
 
         seconds = intTime;
@@ -74,15 +74,15 @@ public class StatsPanelScript : MonoBehaviour
         int hours = 0;
         int seconds = 0;
 
-        if ((int)(intTime / 3600) > 0)
+        if (intTime / 3600 > 0)
         {
-            hours = (int)(intTime / 3600);
-            intTime = intTime - ((int)(intTime / 3600) * 3600); ;
+            hours = intTime / 3600;
+            intTime = intTime - (intTime / 3600 * 3600);
         }
-        if ((int)(intTime / 60) > 0)
+        if (intTime / 60 > 0)
         {
-            minutes = (int)(intTime / 60);
-            intTime = intTime - ((int)(intTime / 60) * 60); ;
+            minutes = intTime / 60;
+            intTime = intTime - (intTime / 60 * 60);
         }
 
         seconds = intTime;
