@@ -19,7 +19,7 @@ public class AyaCapturedScript : MonoBehaviour {
     public float speedWhenHanging = 2.5f;
     [HideInInspector]
     public int metersToReachAya = 600;
-    float axis = 0f;
+    float metersAtStoredPosition = 0f;
 
     public PlayerScript playerScript;
 
@@ -50,7 +50,7 @@ public class AyaCapturedScript : MonoBehaviour {
             if (playerScript.metersRunned < metersToReachAya)
             {
                 if (transform.position.x < finalPosition)
-                    transform.position = new Vector3(storedPositionX + increaseDecreaseOwlSpeedX * (playerScript.metersRunned - axis), transform.position.y, transform.position.z);
+                    transform.position = new Vector3(storedPositionX + increaseDecreaseOwlSpeedX * (playerScript.metersRunned - metersAtStoredPosition), transform.position.y, transform.position.z);
             }
         }
     }
@@ -64,6 +64,6 @@ public class AyaCapturedScript : MonoBehaviour {
         // division by zero.
         increaseDecreaseOwlSpeedX = (finalPosition - storedPositionX) / (metersToReachAya - playerScript.metersRunned);
 
-        axis = playerScript.metersRunned;
+        metersAtStoredPosition = playerScript.metersRunned;
     }
 }

@@ -43,7 +43,7 @@ public class PlayerTutorialScript : MonoBehaviour
 
     bool played;
 
-    int aux;
+    int hintsClosed;
     // Start is called before the first frame update
     void Start()
     {
@@ -103,7 +103,7 @@ public class PlayerTutorialScript : MonoBehaviour
         // 2, 4, 3, which is why case 2 hides image4.
         if(Input.GetMouseButtonDown(0) && Time.timeScale == 0) {
             Time.timeScale = 1;
-            switch (aux) {
+            switch (hintsClosed) {
                 case 0:
                     image1.Play("ImageOut");
                     break;
@@ -117,7 +117,7 @@ public class PlayerTutorialScript : MonoBehaviour
                     image3.Play("ImageOut");
                     break;
             }
-            aux++;
+            hintsClosed++;
         }
         if(Input.GetMouseButtonDown(0) && hanging == true) {
             if(anim.GetCurrentAnimatorStateInfo(0).IsName("PullUp") == false) {
