@@ -295,10 +295,10 @@ public class PlayerScript : MonoBehaviour
                 CurrencyData.Coins++;
                 CurrencyData.Save();
 
-                // Updates total coins at stats
-                if (playerCoins > StatsData.TotalCoinsColected)
+                // Updates best coins at stats
+                if (playerCoins > StatsData.BestCoinsColected)
                 {
-                    StatsData.TotalCoinsColected = playerCoins;
+                    StatsData.BestCoinsColected = playerCoins;
                 }
 
                 // Updates coin count (in game text & stats values)
@@ -327,13 +327,13 @@ public class PlayerScript : MonoBehaviour
                 DeathNPUP.Play();
 
                 // Updates PowerUp count (in game text & stats values)
-                StatsData._TotalPowerUpsColected++;
+                StatsData.TotalPowerUpsColected++;
                 powerUpsCollected++;
 
                 // Keeps track of the bests power ups collected
-                if (powerUpsCollected > StatsData.TotalPowerUpsColected)
+                if (powerUpsCollected > StatsData.BestPowerUpsColected)
                 {
-                    StatsData.TotalPowerUpsColected = powerUpsCollected;
+                    StatsData.BestPowerUpsColected = powerUpsCollected;
                 }
 
                 break;
@@ -345,7 +345,7 @@ public class PlayerScript : MonoBehaviour
                 col.gameObject.SetActive(false);
 
                 // Updates PowerUp count (in game text & stats values)
-                StatsData._TotalPowerUpsColected++;
+                StatsData.TotalPowerUpsColected++;
                 powerUpsCollected++;
 
                 // Powerup (audio)
@@ -356,9 +356,9 @@ public class PlayerScript : MonoBehaviour
                 doubleJumpIcon.SetActive(true);
 
                 // Keeps track of the bests power ups collected
-                if (powerUpsCollected > StatsData.TotalPowerUpsColected)
+                if (powerUpsCollected > StatsData.BestPowerUpsColected)
                 {
-                    StatsData.TotalPowerUpsColected = powerUpsCollected;
+                    StatsData.BestPowerUpsColected = powerUpsCollected;
                 }
 
                 break;
@@ -370,7 +370,7 @@ public class PlayerScript : MonoBehaviour
                 stopHandlingInputs = true;
                 stopCollisions = true;
                 // Updates PowerUp count (in game text & stats values)
-                StatsData._TotalPowerUpsColected++;
+                StatsData.TotalPowerUpsColected++;
                 col.gameObject.SetActive(false);
 
                 anim.Play("Flying");
@@ -387,9 +387,9 @@ public class PlayerScript : MonoBehaviour
                 DeathNPUP.Play();
 
                 // Keeps track of the bests power ups collected
-                if (powerUpsCollected > StatsData.TotalPowerUpsColected)
+                if (powerUpsCollected > StatsData.BestPowerUpsColected)
                 {
-                    StatsData.TotalPowerUpsColected = powerUpsCollected;
+                    StatsData.BestPowerUpsColected = powerUpsCollected;
                 }
 
                 break;

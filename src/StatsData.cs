@@ -12,11 +12,11 @@ public class StatsData : MonoBehaviour
     public int LevelBar;
     public int xpRequired;
     public static float BestDistance;
-    public static int TotalPowerUpsColected;
-    public static int TotalCoinsColected;
+    public static int BestPowerUpsColected;
+    public static int BestCoinsColected;
     public float SessionTime;
     public static float TotalDistanceTravelled;
-    public static int _TotalPowerUpsColected;
+    public static int TotalPowerUpsColected;
     public float TotalInGameHours;
 
     /// <summary>
@@ -36,17 +36,18 @@ public class StatsData : MonoBehaviour
 
     public void Save()
     {
+        // The record and total keys keep the names earlier saves were written with.
         JSONObject info = new JSONObject
         {
             { "Level", Level },
             { "LevelBar", LevelBar },
             { "xpRequired", xpRequired},
             { "BestDistance", BestDistance},
-            { "TotalPowerUpsColected", TotalPowerUpsColected},
-            { "TotalCoinsColected", TotalCoinsColected},
+            { "TotalPowerUpsColected", BestPowerUpsColected},
+            { "TotalCoinsColected", BestCoinsColected},
             { "SessionTime", SessionTime},
             { "TotalDistanceTravelled", TotalDistanceTravelled},
-            { "_TotalPowerUpsColected", _TotalPowerUpsColected},
+            { "_TotalPowerUpsColected", TotalPowerUpsColected},
             { "TotalInGameHours", TotalInGameHours }
         };
         File.WriteAllText(path, info.ToString());
@@ -60,11 +61,11 @@ public class StatsData : MonoBehaviour
             LevelBar = info["LevelBar"];
             xpRequired = info["xpRequired"];
             BestDistance = info["BestDistance"];
-            TotalPowerUpsColected = info["TotalPowerUpsColected"];
-            TotalCoinsColected = info["TotalCoinsColected"];
+            BestPowerUpsColected = info["TotalPowerUpsColected"];
+            BestCoinsColected = info["TotalCoinsColected"];
             SessionTime = info["SessionTime"];
             TotalDistanceTravelled = info["TotalDistanceTravelled"];
-            _TotalPowerUpsColected = info["_TotalPowerUpsColected"];
+            TotalPowerUpsColected = info["_TotalPowerUpsColected"];
             TotalInGameHours = info["TotalInGameHours"];
         }
     }

@@ -28,10 +28,10 @@ public class StatsPanelScript : MonoBehaviour
     {
         text4.text = StatsData.BestDistance.ToString("0") + "m";
         text5.text = FormatSessionTime(statsData.SessionTime);
-        text6.text = StatsData.TotalCoinsColected.ToString();
-        text7.text = StatsData.TotalPowerUpsColected.ToString();
+        text6.text = StatsData.BestCoinsColected.ToString();
+        text7.text = StatsData.BestPowerUpsColected.ToString();
         text8.text = CurrencyData.TotalCoinsColected.ToString();
-        text10.text = StatsData._TotalPowerUpsColected.ToString();
+        text10.text = StatsData.TotalPowerUpsColected.ToString();
         text11.text = StatsData.TotalDistanceTravelled.ToString("0") + "m";
     }
 

@@ -79,7 +79,7 @@ public class LevelTests : LevelTest
         Assert.Equal(3, p.jumpCount);
         Assert.False(l.doubleJumpIcon.activeSelf);
         Assert.Equal(1, p.powerUpsCollected);
-        Assert.Equal(1, StatsData._TotalPowerUpsColected);
+        Assert.Equal(1, StatsData.TotalPowerUpsColected);
         Land(l.startGround);
         Assert.Equal(0, p.jumpCount);
     }
@@ -153,7 +153,7 @@ public class LevelTests : LevelTest
         Assert.Equal("3", l.coinText.text);
         Assert.Equal(3, CurrencyData.Coins);
         Assert.Equal(3, (int)Saved("CurrencyData")["Coins"]);
-        Assert.Equal(3, StatsData.TotalCoinsColected);
+        Assert.Equal(3, StatsData.BestCoinsColected);
 
         Transform previous = GameObject.Find("Platform(Clone)").transform;
         for (int i = 0; i < 200 && coins.Count == 3; i++)

@@ -206,9 +206,9 @@ public class MenuTests : GameTest
     public void StatsPanelShowsRecordsAndFormattedTimes()
     {
         StatsData.BestDistance = 1234.6f;
-        StatsData.TotalCoinsColected = 321;
-        StatsData.TotalPowerUpsColected = 12;
-        StatsData._TotalPowerUpsColected = 45;
+        StatsData.BestCoinsColected = 321;
+        StatsData.BestPowerUpsColected = 12;
+        StatsData.TotalPowerUpsColected = 45;
         StatsData.TotalDistanceTravelled = 98765.4f;
         CurrencyData.TotalCoinsColected = 654;
         StatsData stats = Scenes.Data().GetComponent<StatsData>();
