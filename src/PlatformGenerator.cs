@@ -116,7 +116,7 @@ public class PlatformGenerator : MonoBehaviour
                 GameObject newCoin = Coins.GetPooledObject();
                 // Coins step right one unit from the platform centre, resting 0.25 above the
                 // collider offset plus coinHeight.
-                Vector3 spawnPosition = platform.transform.position + new Vector3((i * 1f), platCol.offset.y + 0.25f + coinHeight, 0f);
+                Vector3 spawnPosition = platform.transform.position + new Vector3(i, platCol.offset.y + 0.25f + coinHeight, 0f);
                 newCoin.transform.position = spawnPosition;
                 newCoin.SetActive(true);
             }
@@ -127,7 +127,7 @@ public class PlatformGenerator : MonoBehaviour
             for (int i = 0; i < 2; i++)
             {
                 GameObject newCoin = Coins.GetPooledObject();
-                Vector3 spawnPosition = platform.transform.position + new Vector3((i * 1f), platCol.offset.y + 0.25f + coinHeight, 0f);
+                Vector3 spawnPosition = platform.transform.position + new Vector3(i, platCol.offset.y + 0.25f + coinHeight, 0f);
                 newCoin.transform.position = spawnPosition;
                 newCoin.SetActive(true);
             }
@@ -150,7 +150,7 @@ public class PlatformGenerator : MonoBehaviour
         GameObject newPowerUp = powerUpPools[powerUpSelector].GetPooledObject();
         // Integer Range(-1, 2) picks -1, 0 or 1, so the power-up sits one unit left, centred or
         // one unit right.
-        Vector3 spawnPosition = platform.transform.position + new Vector3((Random.Range(-1, 2) * 1), platCol.offset.y + 0.25f + powerUpHeight, 0f);
+        Vector3 spawnPosition = platform.transform.position + new Vector3(Random.Range(-1, 2), platCol.offset.y + 0.25f + powerUpHeight, 0f);
         newPowerUp.transform.position = spawnPosition;
         newPowerUp.SetActive(true);
     }
